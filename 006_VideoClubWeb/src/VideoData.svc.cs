@@ -1,0 +1,19 @@
+using System.Linq;
+using System.Web;
+using System.ServiceModel.Web;
+using System.Data.Services.Common;
+using System.Data.Services;
+using System.Data.Services.Common;
+namespace VideoClub.Web
+{
+    public class VideoData : DataService<VideoEntities>
+    {
+
+        // This method is called only once to initialize service-wide policies.
+        public static void InitializeService(IDataServiceConfiguration config)
+        {
+            config.SetEntitySetAccessRule("*", EntitySetRights.All);
+            config.UseVerboseErrors = true;
+        }
+    }
+}
