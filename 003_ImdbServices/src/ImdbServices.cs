@@ -211,6 +211,7 @@ namespace ImdbServices
 				{
 					strData = new System.IO.StreamReader(Res.GetResponseStream()).ReadToEnd();
 				}
+				Res.Close();
 				if (Regex.Match(Res.ResponseUri.ToString(), IMDB_ID_REGEX).Success)
 				{
 					Movie _Movie = new Movie(Conversions.ToLong(Regex.Match(Res.ResponseUri.ToString(), IMDB_ID_REGEX).ToString()), ModGlobals.CapitalizeAll(sMovie));
