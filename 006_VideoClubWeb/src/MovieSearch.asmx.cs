@@ -20,6 +20,7 @@ namespace VideoClub.Web
             MovieData movieDat = null;
 
             var imdb = new ImdbServices.Imdb();
+            imdb.Proxy = new System.Net.WebProxy(System.Configuration.ConfigurationManager.AppSettings["FilmSiteProxy"]);
 
             var movieRes = imdb.SearchMovie(title, true, true);
             if (movieRes.PopularTitles.Count > 0)

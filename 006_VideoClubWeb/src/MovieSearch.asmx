@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="MovieSearch.asmx.cs" Class="VideoClub.Web.MovieSearch" %>
