@@ -17,9 +17,17 @@ namespace VideoClub
         }
         private void Application_Startup(object sender, StartupEventArgs e)
         {
-            // The browser plug-in shows whatever is assigned here, so the movie list is the first
-            // screen.
-            this.RootVisual = new MovieBrowser();
+            // The browser plug-in shows whatever is assigned here: the page's movieId opens that
+            // movie (0 a new one), else the movie list is the first screen.
+            string movieId;
+            if (System.Windows.Browser.HtmlPage.Document.QueryString.TryGetValue("movieId", out movieId))
+            {
+                this.RootVisual = new MovieCrud(int.Parse(movieId));
+            }
+            else
+            {
+                this.RootVisual = new MovieBrowser();
+            }
         }
 
         private void Application_Exit(object sender, EventArgs e)

@@ -307,3 +307,96 @@ namespace VideoClub.MovieSearchProxy {
         }
     }
 }
+namespace VideoClub.MovieSearchProxy {
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
+    [global::System.ServiceModel.ServiceContractAttribute(ConfigurationName="MovieSearchProxy.MovieSearchSoap")]
+    public interface MovieSearchSoap {
+        
+        [global::System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/Search", ReplyAction="*")]
+        global::System.IAsyncResult BeginSearch(global::VideoClub.MovieSearchProxy.SearchRequest request, global::System.AsyncCallback callback, object asyncState);
+        
+        global::VideoClub.MovieSearchProxy.SearchResponse EndSearch(global::System.IAsyncResult result);
+    }
+    
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
+    public partial class MovieSearchSoapClient : global::System.ServiceModel.ClientBase<global::VideoClub.MovieSearchProxy.MovieSearchSoap>, global::VideoClub.MovieSearchProxy.MovieSearchSoap {
+        
+        private BeginOperationDelegate onBeginSearchDelegate;
+        
+        private EndOperationDelegate onEndSearchDelegate;
+        
+        private global::System.Threading.SendOrPostCallback onSearchCompletedDelegate;
+        
+        public MovieSearchSoapClient() {
+        }
+        
+        public MovieSearchSoapClient(global::System.ServiceModel.Channels.Binding binding, global::System.ServiceModel.EndpointAddress remoteAddress) : 
+                base(binding, remoteAddress) {
+        }
+        
+        public event global::System.EventHandler<global::VideoClub.MovieSearchProxy.SearchCompletedEventArgs> SearchCompleted;
+        
+        global::System.IAsyncResult global::VideoClub.MovieSearchProxy.MovieSearchSoap.BeginSearch(global::VideoClub.MovieSearchProxy.SearchRequest request, global::System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginSearch(request, callback, asyncState);
+        }
+        
+        global::VideoClub.MovieSearchProxy.SearchResponse global::VideoClub.MovieSearchProxy.MovieSearchSoap.EndSearch(global::System.IAsyncResult result) {
+            return base.Channel.EndSearch(result);
+        }
+        
+        private global::System.IAsyncResult OnBeginSearch(object[] inValues, global::System.AsyncCallback callback, object asyncState) {
+            global::VideoClub.MovieSearchProxy.SearchRequest inValue = new global::VideoClub.MovieSearchProxy.SearchRequest(new global::VideoClub.MovieSearchProxy.SearchRequestBody(((string)(inValues[0]))));
+            return ((global::VideoClub.MovieSearchProxy.MovieSearchSoap)(this)).BeginSearch(inValue, callback, asyncState);
+        }
+        
+        private object[] OnEndSearch(global::System.IAsyncResult result) {
+            global::VideoClub.MovieSearchProxy.SearchResponse retVal = ((global::VideoClub.MovieSearchProxy.MovieSearchSoap)(this)).EndSearch(result);
+            return new object[] {
+                    retVal.Body.SearchResult};
+        }
+        
+        private void OnSearchCompleted(object state) {
+            if ((this.SearchCompleted != null)) {
+                InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
+                this.SearchCompleted(this, new global::VideoClub.MovieSearchProxy.SearchCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+            }
+        }
+        
+        public void SearchAsync(string title) {
+            if ((this.onBeginSearchDelegate == null)) {
+                this.onBeginSearchDelegate = new BeginOperationDelegate(this.OnBeginSearch);
+            }
+            if ((this.onEndSearchDelegate == null)) {
+                this.onEndSearchDelegate = new EndOperationDelegate(this.OnEndSearch);
+            }
+            if ((this.onSearchCompletedDelegate == null)) {
+                this.onSearchCompletedDelegate = new global::System.Threading.SendOrPostCallback(this.OnSearchCompleted);
+            }
+            base.InvokeAsync(this.onBeginSearchDelegate, new object[] {
+                        title}, this.onEndSearchDelegate, this.onSearchCompletedDelegate, null);
+        }
+        
+        protected override global::VideoClub.MovieSearchProxy.MovieSearchSoap CreateChannel() {
+            return new MovieSearchSoapClientChannel(this);
+        }
+        
+        private class MovieSearchSoapClientChannel : ChannelBase<global::VideoClub.MovieSearchProxy.MovieSearchSoap>, global::VideoClub.MovieSearchProxy.MovieSearchSoap {
+            
+            public MovieSearchSoapClientChannel(global::System.ServiceModel.ClientBase<global::VideoClub.MovieSearchProxy.MovieSearchSoap> client) : 
+                    base(client) {
+            }
+            
+            public global::System.IAsyncResult BeginSearch(global::VideoClub.MovieSearchProxy.SearchRequest request, global::System.AsyncCallback callback, object asyncState) {
+                object[] _args = new object[] {
+                        request};
+                return base.BeginInvoke("Search", _args, callback, asyncState);
+            }
+            
+            public global::VideoClub.MovieSearchProxy.SearchResponse EndSearch(global::System.IAsyncResult result) {
+                object[] _args = new object[0];
+                return ((global::VideoClub.MovieSearchProxy.SearchResponse)(base.EndInvoke("Search", _args, result)));
+            }
+        }
+    }
+}
