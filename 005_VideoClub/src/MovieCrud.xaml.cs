@@ -104,6 +104,8 @@ namespace VideoClub {
         /// <param name="sender">the add button</param>
         /// <param name="e">the mouse event arguments</param>
         private void buttonAdd_Click(object sender, RoutedEventArgs e) {
+            // A fresh context: the one that loaded or saved this movie tracks it and refuses to add it.
+            this._context = new VideoEntities(new Uri("VideoData.svc", UriKind.Relative));
             ((Movie)this.gridMovie.DataContext).id = -1;
         }
         /// <summary>
