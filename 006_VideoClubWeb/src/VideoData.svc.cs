@@ -12,8 +12,8 @@ namespace VideoClub.Web
         // This method is called only once to initialize service-wide policies.
         public static void InitializeService(IDataServiceConfiguration config)
         {
-            config.SetEntitySetAccessRule("*", EntitySetRights.All);
-            config.UseVerboseErrors = true;
+            config.SetEntitySetAccessRule("*", EntitySetRights.AllRead | EntitySetRights.WriteAppend | EntitySetRights.WriteReplace | EntitySetRights.WriteMerge);
+            config.UseVerboseErrors = false;
         }
     }
 }

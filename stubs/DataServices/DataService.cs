@@ -15,7 +15,7 @@ using System.Xml.Linq;
 
 namespace System.Data.Services
 {
-    public enum EntitySetRights { None = 0, All = 63 }
+    public enum EntitySetRights { None = 0, AllRead = 3, WriteAppend = 4, WriteReplace = 8, WriteMerge = 32 }
 
     public interface IDataServiceConfiguration
     {

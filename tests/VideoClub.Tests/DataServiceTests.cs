@@ -88,7 +88,7 @@ namespace VideoClub.Tests
             var query = (DataServiceQuery<Movie>)(from m in new VideoEntities(Svc).Movies where m.id == int.MaxValue select m);
             var e = Assert.Throws<DataServiceQueryException>(() => query.Execute().ToList());
             Assert.Equal(404, e.Response.StatusCode);
-            Assert.Contains("EntityKey", e.InnerException.Message); // verbose errors: the exception's own message
+            Assert.DoesNotContain("EntityKey", e.InnerException.Message); // no verbose errors: not the exception's own message
         }
     }
 }
