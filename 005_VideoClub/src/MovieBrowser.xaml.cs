@@ -110,6 +110,10 @@ namespace VideoClub {
             // Marks the selected movie as changed; all pending changes of the context go out in
             // one batch request.
             Movie m = (Movie)this.listBoxMovies.SelectedItem;
+            if (m == null) {
+                this.labelInformation.Text = "Seleccione una pelicula de la lista";
+                return;
+            }
             this._context.UpdateObject(m);
             this._context.BeginSaveChanges(System.Data.Services.Client.SaveChangesOptions.Batch, new AsyncCallback(this.OnSaveChangesCompleted), m);
         }
@@ -152,8 +156,16 @@ namespace VideoClub {
         /// - Language
         /// - Genres</param>
         private void OnSearchCompleted(object sender, SearchCompletedEventArgs e) {
-            if (e.Result == null) {
+            // Each click makes a new client, so this one is released once its call is over.
+            ((MovieSearchSoapClient)sender).Abort();
+            // Result rethrows the call's error, so a failed call is reported before it is read.
+            if (e.Error != null) {
+                this.labelInformation.Text = e.Error.Message;
+            } else if (e.Result == null) {
                 this.labelInformation.Text = "No se ha encontrado informacion de la pelicula en IMDB";
+            } else if (this.gridMovie.DataContext == null) {
+                // No movie is selected, for example when the search ran before picking one.
+                this.labelInformation.Text = "Seleccione una pelicula de la lista";
             } else {
                 Movie movieInfo = (Movie)this.gridMovie.DataContext;
                 // Goes through the title check, so a missing, empty or over-100-character title
@@ -175,7 +187,14 @@ namespace VideoClub {
             }
         }
         private void OnBeginExecuteCompleted(IAsyncResult result) {
-            IEnumerable<Movie> endResult = ((DataServiceQuery<Movie>)result.AsyncState).EndExecute(result);
+            IEnumerable<Movie> endResult;
+            try {
+                endResult = ((DataServiceQuery<Movie>)result.AsyncState).EndExecute(result);
+            } catch (Exception e) {
+                // The request failed, for example the site is unreachable; the list stays as it was.
+                this.labelInformation.Text = e.Message;
+                return;
+            }
             // A new collection on each load, so the list shows only this result.
             _movies = new ObservableCollection<Movie>();
 

@@ -68,7 +68,14 @@ namespace VideoClub {
         /// Only the first match is shown; with no match the form keeps its previous content.
         /// </summary>
         private void OnBeginExecuteCompleted(IAsyncResult result) {
-            IEnumerable<Movie> endResult = ((DataServiceQuery<Movie>)result.AsyncState).EndExecute(result);
+            IEnumerable<Movie> endResult;
+            try {
+                endResult = ((DataServiceQuery<Movie>)result.AsyncState).EndExecute(result);
+            } catch (Exception e) {
+                // The request failed, for example the site is unreachable; the form stays as it was.
+                this.labelInformation.Text = e.Message;
+                return;
+            }
 
             foreach (Movie newMovie in endResult) {
                 // Clearing first makes every binding read its value again, which matters because
@@ -150,6 +157,11 @@ namespace VideoClub {
                 this.gridMovie.UpdateLayout();
                 this.labelInformation.Text = "Los cambios se grabaron correctamente";
             } catch (Exception e) {
+                // A movie that failed to be added is dropped from the context, which would otherwise
+                // refuse to add it again on the next Save.
+                if (((Movie)result.AsyncState).id <= 0) {
+                    this._context.Detach(result.AsyncState);
+                }
                 this.labelInformation.Text = e.Message;
             }
         }
@@ -183,8 +195,13 @@ namespace VideoClub {
         /// - Language
         /// - Genres</param>
         private void OnSearchCompleted(object sender, SearchCompletedEventArgs e) {
-            // Null when the response carried no movie.
-            if (e.Result == null) {
+            // Each click makes a new client, so this one is released once its call is over.
+            ((MovieSearchSoapClient)sender).Abort();
+            // Result rethrows the call's error, so a failed call is reported before it is read.
+            if (e.Error != null) {
+                this.labelInformation.Text = e.Error.Message;
+            } else if (e.Result == null) {
+                // Null when the response carried no movie.
                 this.labelInformation.Text = "No se ha encontrado informacion de la pelicula en IMDB";
             } else {
                 Movie movieInfo = (Movie)this.gridMovie.DataContext;
