@@ -24,7 +24,7 @@ namespace ImdbServices
 		{
 			HttpWebRequest Req = (HttpWebRequest)WebRequest.Create(Url);
 			Req.Headers.Add(HttpRequestHeader.AcceptEncoding, "gzip,deflate");
-			Req.Proxy = (IWebProxy)this.Proxy;
+			Req.Proxy = this.Proxy;
 			WebResponse Res = Req.GetResponse();
 			Stream ResStream = Res.GetResponseStream();
 			if (Res.Headers[HttpResponseHeader.ContentEncoding] == "gzip")
@@ -56,7 +56,7 @@ namespace ImdbServices
 		private static void FindCast(FindCastStruct Cast)
 		{
 			Cast.P.Actors = (from Tr in Regex.Matches(Cast.Html, TR_PATTERN).Cast<Match>()
-			let A = Regex.Match(Regex.Match(Tr.ToString(), TD_PATTERN_1).ToString(), HREF_PATTERN)
+			let A = Regex.Match(Regex.Match(Tr.ToString(), TD_NAME_PATTERN).ToString(), HREF_PATTERN)
 			where A.Success
 			select GetPerson(A)).ToList<Person>();
 		}

@@ -67,18 +67,18 @@ namespace ImdbServices
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				System.ComponentModel.RunWorkerCompletedEventHandler value2 = new System.ComponentModel.RunWorkerCompletedEventHandler(this.BW_RunWorkerCompleted);
-				System.ComponentModel.DoWorkEventHandler value3 = new System.ComponentModel.DoWorkEventHandler(this.BW_DoWork);
+				System.ComponentModel.RunWorkerCompletedEventHandler CompletedHandler = new System.ComponentModel.RunWorkerCompletedEventHandler(this.BW_RunWorkerCompleted);
+				System.ComponentModel.DoWorkEventHandler DoWorkHandler = new System.ComponentModel.DoWorkEventHandler(this.BW_DoWork);
 				if (this._BWorker != null)
 				{
-					this._BWorker.RunWorkerCompleted -= value2;
-					this._BWorker.DoWork -= value3;
+					this._BWorker.RunWorkerCompleted -= CompletedHandler;
+					this._BWorker.DoWork -= DoWorkHandler;
 				}
 				this._BWorker = value;
 				if (this._BWorker != null)
 				{
-					this._BWorker.RunWorkerCompleted += value2;
-					this._BWorker.DoWork += value3;
+					this._BWorker.RunWorkerCompleted += CompletedHandler;
+					this._BWorker.DoWork += DoWorkHandler;
 				}
 			}
 		}
@@ -132,8 +132,8 @@ namespace ImdbServices
 		private const string HREF_PATTERN = "<a.*?href=[\"'](?<url>.*?)[\"'].*?>(?<name>.*?)</a>";
 		private const string HREF_PATTERN_2 = "<a\\shref=[\"\"'](?<url>.*?)[\"\"'].*?>(?<name>.*?)</a>";
 		private const string TR_PATTERN = "<tr\\sclass=\".*?\">(.*?)</tr>";
-		private const string TD_PATTERN_1 = "<td\\sclass=\"nm\">(.*?)</td>";
-		private const string TD_PATTERN_2 = "(?<=<td\\sclass=\"char\">)(.*?)(?=</td>)";
+		private const string TD_NAME_PATTERN = "<td\\sclass=\"nm\">(.*?)</td>";
+		private const string TD_CHARACTER_PATTERN = "(?<=<td\\sclass=\"char\">)(.*?)(?=</td>)";
 		private const string MOVIE_TITLE_PATTERN = "(?<=<(title)>).*(?=<\\/\\1>)";
 		private const string IMDB_ID_REGEX = "(?<=\\w\\w)\\d\\d\\d\\d\\d\\d\\d";
 		private WebProxy _Proxy;
@@ -145,27 +145,26 @@ namespace ImdbServices
 		{
 			if (string.IsNullOrEmpty(str))
 			{
-				long result = 0;
-				return result;
+				return 0;
 			}
 			return Conversions.ToLong(Regex.Match(str, "(?<=nm).*").ToString().Replace("/", ""));
 		}
 		private static List<Person> GetProducers(string Table)
 		{
-			IEnumerable<Person> variable = from Po in Regex.Matches(Table, "<td\\svalign=\"top\">(.*?)</td>").Cast<object>()
+			IEnumerable<Person> Producers = from Po in Regex.Matches(Table, "<td\\svalign=\"top\">(.*?)</td>").Cast<object>()
 			where !Po.ToString().Contains("http://www.imdb.com/Glossary/")
 			let P1 = Regex.Match(Po.ToString(), HREF_PATTERN_2)
 			where P1.Groups["name"].ToString() != ""
 			select new Person(P1.Groups["name"].ToString(), GetPersonID(P1.Groups["url"].ToString()));
-			return variable.ToList<Person>();
+			return Producers.ToList<Person>();
 		}
 		private static List<Person> GetMusicBy(string Table)
 		{
-			IEnumerable<Person> variable = from Mo in Regex.Matches(Table, "<td\\svalign=\"top\">(.*?)</td>").Cast<object>()
+			IEnumerable<Person> MusicBy = from Mo in Regex.Matches(Table, "<td\\svalign=\"top\">(.*?)</td>").Cast<object>()
 			let M1 = Regex.Match(Mo.ToString(), HREF_PATTERN)
 			where M1.Groups["name"].ToString() != ""
 			select new Person(M1.Groups["name"].ToString(), GetPersonID(M1.Groups["url"].ToString()));
-			return variable.ToList<Person>();
+			return MusicBy.ToList<Person>();
 		}
 		public void GetMovieInfoAsync(long Code, bool FullInfo = false)
 		{
@@ -196,11 +195,11 @@ namespace ImdbServices
 			MoviesResultset result;
 			try
 			{
-				string TitlePage = "http://www.imdb.com/find?s=all&q=" + HttpUtility.UrlEncode(sMovie, Encoding.GetEncoding("ISO-8859-1"));
+				string SearchPage = "http://www.imdb.com/find?s=all&q=" + HttpUtility.UrlEncode(sMovie, Encoding.GetEncoding("ISO-8859-1"));
 				MoviesResultset NewResultSet = new MoviesResultset();
-				HttpWebRequest Req = (HttpWebRequest)WebRequest.Create(TitlePage);
+				HttpWebRequest Req = (HttpWebRequest)WebRequest.Create(SearchPage);
 				Req.Headers.Add(HttpRequestHeader.AcceptEncoding, "gzip,deflate");
-				Req.Proxy = (IWebProxy)this.Proxy;
+				Req.Proxy = this.Proxy;
 				WebResponse Res = Req.GetResponse();
 				string strData;
 				if (Res.Headers[HttpResponseHeader.ContentEncoding] == "gzip")
@@ -223,21 +222,21 @@ namespace ImdbServices
 					int StartAt = strData.IndexOf("<b>Popular Titles</b>");
 					if (StartAt > 0)
 					{
-						int Endat = strData.IndexOf("</p>", StartAt);
-						string strStart = Regex.Match(strData.Substring(StartAt, Endat - StartAt), "<table.*?>(.*?)</table>").ToString();
-						IEnumerable<Movie> variable = from Mtr in Regex.Matches(strStart, "<a\\shref=[\"\"'](?<url>.*?)[\"\"'].*?>(?<name>.*?)</a>").Cast<Match>()
+						int EndAt = strData.IndexOf("</p>", StartAt);
+						string strTable = Regex.Match(strData.Substring(StartAt, EndAt - StartAt), TABLE_PATTERN).ToString();
+						IEnumerable<Movie> PopularTitles = from Mtr in Regex.Matches(strTable, HREF_PATTERN_2).Cast<Match>()
 						where !Mtr.Groups["name"].ToString().Contains("<img")
 						select new Movie(GetMovieID(Mtr.Groups["url"].ToString()), HttpUtility.HtmlDecode(Mtr.Groups["name"].ToString()));
-						NewResultSet.PopularTitles = variable.ToList<Movie>();
+						NewResultSet.PopularTitles = PopularTitles.ToList<Movie>();
 					}
 					if (bIncludePartialMatches)
 					{
 						StartAt = strData.IndexOf("Titles (Partial Matches)");
 						if (StartAt > 0)
 						{
-							int Endat = strData.IndexOf("</p>", StartAt);
-							string strStart = Regex.Match(strData.Substring(StartAt, Endat - StartAt), "<table.*?>(.*?)</table>").ToString();
-							PartialTitles = from Mtr in Regex.Matches(strStart, "<a\\shref=[\"\"'](?<url>.*?)[\"\"'].*?>(?<name>.*?)</a>").Cast<Match>()
+							int EndAt = strData.IndexOf("</p>", StartAt);
+							string strTable = Regex.Match(strData.Substring(StartAt, EndAt - StartAt), TABLE_PATTERN).ToString();
+							PartialTitles = from Mtr in Regex.Matches(strTable, HREF_PATTERN_2).Cast<Match>()
 							where !Mtr.Groups["name"].ToString().Contains("<img")
 							select new Movie(GetMovieID(Mtr.Groups["url"].ToString()), HttpUtility.HtmlDecode(Mtr.Groups["name"].ToString()));
 						}
@@ -245,18 +244,18 @@ namespace ImdbServices
 					StartAt = strData.IndexOf("Titles (Approx Matches)");
 					if (StartAt > 0)
 					{
-						int Endat = strData.IndexOf("</p", StartAt);
-						string strStart = Regex.Match(strData.Substring(StartAt, Endat - StartAt), "<table.*?>(.*?)</table>").ToString();
-						IEnumerable<Movie> variable2 = from Mtr in Regex.Matches(strStart, "<a\\shref=[\"\"'](?<url>.*?)[\"\"'].*?>(?<name>.*?)</a>").Cast<Match>()
+						int EndAt = strData.IndexOf("</p", StartAt);
+						string strTable = Regex.Match(strData.Substring(StartAt, EndAt - StartAt), TABLE_PATTERN).ToString();
+						IEnumerable<Movie> ApproxTitles = from Mtr in Regex.Matches(strTable, HREF_PATTERN_2).Cast<Match>()
 						where !Mtr.Groups["name"].ToString().Contains("<img")
 						select new Movie(GetMovieID(Mtr.Groups["url"].ToString()), HttpUtility.HtmlDecode(Mtr.Groups["name"].ToString()));
 						if (PartialTitles != null)
 						{
-							NewResultSet.PartialMatches = PartialTitles.Union(variable2).ToList<Movie>();
+							NewResultSet.PartialMatches = PartialTitles.Union(ApproxTitles).ToList<Movie>();
 						}
 						else
 						{
-							NewResultSet.PartialMatches = variable2.ToList<Movie>();
+							NewResultSet.PartialMatches = ApproxTitles.ToList<Movie>();
 						}
 					}
 					else if (PartialTitles != null)
@@ -268,13 +267,12 @@ namespace ImdbServices
 						StartAt = strData.IndexOf("Titles (Exact Matches)");
 						if (StartAt > 0)
 						{
-							int Endat = strData.IndexOf("</p>", StartAt);
-							string strStart = "";
-							strStart = Regex.Match(strData.Substring(StartAt, Endat - StartAt), "<table.*?>(.*?)</table>").ToString();
-							IEnumerable<Movie> variable4 = from Mtr in Regex.Matches(strStart, "<a\\shref=[\"\"'](?<url>.*?)[\"\"'].*?>(?<name>.*?)</a>").Cast<Match>()
+							int EndAt = strData.IndexOf("</p>", StartAt);
+							string strTable = Regex.Match(strData.Substring(StartAt, EndAt - StartAt), TABLE_PATTERN).ToString();
+							IEnumerable<Movie> ExactTitles = from Mtr in Regex.Matches(strTable, HREF_PATTERN_2).Cast<Match>()
 							where !Mtr.Groups["name"].ToString().Contains("<img")
-							select new Movie(GetMovieID(Mtr.Groups["url"].ToString()), HttpUtility.HtmlDecode(Mtr.Groups["name"].ToString().ToString()));
-							NewResultSet.ExactMatches = variable4.ToList<Movie>();
+							select new Movie(GetMovieID(Mtr.Groups["url"].ToString()), HttpUtility.HtmlDecode(Mtr.Groups["name"].ToString()));
+							NewResultSet.ExactMatches = ExactTitles.ToList<Movie>();
 						}
 					}
 					result = NewResultSet;
