@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using System.Web.Services;
 using System.ComponentModel;
-using VideoClub.Web;
 
 namespace VideoClub.Web
 {
@@ -50,10 +49,10 @@ namespace VideoClub.Web
             }
             return movieDat;
         }
-        private string PersonsToString(List<ImdbServices.Person> intput)
+        private string PersonsToString(List<ImdbServices.Person> input)
         {
             StringBuilder output = new StringBuilder();
-            foreach (var person in intput)
+            foreach (var person in input)
                 output.AppendFormat("{0};", person.Name);
             return output.ToString();
         }

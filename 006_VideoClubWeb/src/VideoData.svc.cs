@@ -3,7 +3,6 @@ using System.Web;
 using System.ServiceModel.Web;
 using System.Data.Services.Common;
 using System.Data.Services;
-using System.Data.Services.Common;
 namespace VideoClub.Web
 {
     public class VideoData : DataService<VideoEntities>
