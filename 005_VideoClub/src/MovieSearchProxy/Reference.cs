@@ -39,7 +39,7 @@ namespace VideoClub.MovieSearchProxy {
         
         private string DescriptionField;
 
-        private global::System.ComponentModel.PropertyChangedEventHandler d;
+        private global::System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent;
 
         /// <summary>
         /// EmitDefaultValue=false: a null title is left out of the message, and a missing element
@@ -179,18 +179,18 @@ namespace VideoClub.MovieSearchProxy {
             // Both accessors lock on this instance.
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add {
-                this.d = ((global::System.ComponentModel.PropertyChangedEventHandler)(global::System.Delegate.Combine(this.d, value)));
+                this.PropertyChangedEvent = ((global::System.ComponentModel.PropertyChangedEventHandler)(global::System.Delegate.Combine(this.PropertyChangedEvent, value)));
             }
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove {
-                this.d = ((global::System.ComponentModel.PropertyChangedEventHandler)(global::System.Delegate.Remove(this.d, value)));
+                this.PropertyChangedEvent = ((global::System.ComponentModel.PropertyChangedEventHandler)(global::System.Delegate.Remove(this.PropertyChangedEvent, value)));
             }
         }
         
         protected void RaisePropertyChanged(string propertyName) {
             // Copying the handler first means an unsubscribe between the check and the call cannot
             // leave a null to invoke.
-            global::System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.d;
+            global::System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChangedEvent;
             if ((propertyChanged != null)) {
                 propertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }

@@ -9,7 +9,7 @@ namespace VideoClub.VideoDataProxy {
         /// <summary>
         /// Backing delegate for PropertyChanged; it stays null until the first handler subscribes.
         /// </summary>
-        private global::System.ComponentModel.PropertyChangedEventHandler c;
+        private global::System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent;
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
@@ -194,11 +194,11 @@ namespace VideoClub.VideoDataProxy {
             // different threads cannot lose a handler.
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add {
-                this.c = ((global::System.ComponentModel.PropertyChangedEventHandler)(global::System.Delegate.Combine(this.c, value)));
+                this.PropertyChangedEvent = ((global::System.ComponentModel.PropertyChangedEventHandler)(global::System.Delegate.Combine(this.PropertyChangedEvent, value)));
             }
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove {
-                this.c = ((global::System.ComponentModel.PropertyChangedEventHandler)(global::System.Delegate.Remove(this.c, value)));
+                this.PropertyChangedEvent = ((global::System.ComponentModel.PropertyChangedEventHandler)(global::System.Delegate.Remove(this.PropertyChangedEvent, value)));
             }
         }
 
@@ -208,8 +208,8 @@ namespace VideoClub.VideoDataProxy {
         /// <param name="propertyName">Name of the property.</param>
         private void OnPropertyChanged(string propertyName) {
             // With no subscribers the change is simply not announced.
-            if (this.c != null) {
-                this.c(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            if (this.PropertyChangedEvent != null) {
+                this.PropertyChangedEvent(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
 
