@@ -1,7 +1,7 @@
 # Addresses and paths shared by start.sh and stop.sh. The site's settings (database, film site) are in its Web.config.
 root=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 run=$root/.run
-site=$root/006_VideoClubWeb/src
+site=$root/VideoClubWeb/src
 SITE_PORT=8090
 FCGI_PORT=9090
 film=$(sed -n 's/.*key="FilmSiteProxy" value="\([^"]*\)".*/\1/p' "$site/Web.config")

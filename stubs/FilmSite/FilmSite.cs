@@ -1,4 +1,4 @@
-// Stand-in for the public film site that 003_ImdbServices reads: an HTTP server, reached as the Imdb class's proxy,
+// Stand-in for the public film site that ImdbServices reads: an HTTP server, reached as the Imdb class's proxy,
 // answering the search, title and full credits pages from a catalogue file.
 // Usage: mono FilmSite.exe <port> <catalogue path>
 using System;

@@ -1,4 +1,4 @@
-extern alias vdp002;
+extern alias VideoDataProxyLibrary;
 using System;
 using System.Collections;
 using System.Data.Services.Client;
@@ -14,10 +14,10 @@ namespace VideoClub.Tests
 
         static string Unique(string prefix) => prefix + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
 
-        // 001, 002 and 004: CreateMovie, AddToMovies and SaveChanges store a movie that a fresh context lists.
+        // The client libraries: CreateMovie, AddToMovies and SaveChanges store a movie that a fresh context lists.
         [Theory]
         [InlineData(typeof(VideoClub.MovieDataProxy.VideoEntities))]
-        [InlineData(typeof(vdp002::VideoClub.VideoDataProxy.VideoEntities))]
+        [InlineData(typeof(VideoDataProxyLibrary::VideoClub.VideoDataProxy.VideoEntities))]
         [InlineData(typeof(VideoClub.Proxy.VideoEntities))]
         public void ClientLibraryAddsAndLists(Type context)
         {
@@ -41,7 +41,7 @@ namespace VideoClub.Tests
 
         static void BatchSave(VideoEntities c) => c.EndSaveChanges(c.BeginSaveChanges(SaveChangesOptions.Batch, null, null));
 
-        // 005: MovieCrud adds a new movie (id -1) and opens it by key; MovieBrowser lists, edits and saves; all in batches.
+        // The browser client: MovieCrud adds a new movie (id -1) and opens it by key; MovieBrowser lists, edits and saves; all in batches.
         [Fact]
         public void BrowserAndCrudSaveInBatchesAndLoadByKey()
         {
