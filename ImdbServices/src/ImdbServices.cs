@@ -170,23 +170,23 @@ namespace ImdbServices
 		{
 			if (!this.BWorker.IsBusy)
 			{
-				Arguments Parameter = default(Arguments);
-				Parameter.Search = Imdb.SearchType.Details;
-				Parameter.Parameter = Conversions.ToString(Code);
-				Parameter.FullInfo = FullInfo;
-				this.BWorker.RunWorkerAsync(Parameter);
+				Arguments Args = default(Arguments);
+				Args.Search = Imdb.SearchType.Details;
+				Args.Parameter = Conversions.ToString(Code);
+				Args.FullInfo = FullInfo;
+				this.BWorker.RunWorkerAsync(Args);
 			}
 		}
 		public void SearchMovieAsync(string sMovie, bool bIncludePartialMatches = false, bool bIncludeExactMatches = false)
 		{
 			if (!this.BWorker.IsBusy)
 			{
-				Arguments Parameter = default(Arguments);
-				Parameter.Search = Imdb.SearchType.Movies;
-				Parameter.Parameter = sMovie;
-				Parameter.IncludeExactMatches = bIncludeExactMatches;
-				Parameter.IncludePartialMatches = bIncludePartialMatches;
-				this.BWorker.RunWorkerAsync(Parameter);
+				Arguments Args = default(Arguments);
+				Args.Search = Imdb.SearchType.Movies;
+				Args.Parameter = sMovie;
+				Args.IncludeExactMatches = bIncludeExactMatches;
+				Args.IncludePartialMatches = bIncludePartialMatches;
+				this.BWorker.RunWorkerAsync(Args);
 			}
 		}
 		private MoviesResultset aSearchMovie(string sMovie, bool bIncludePartialMatches = false, bool bIncludeExactMatches = false)
@@ -296,19 +296,17 @@ namespace ImdbServices
 			{
 				case Imdb.SearchType.Movies:
 				{
-					MoviesResultset _R = this.aSearchMovie(args.Parameter, args.IncludePartialMatches, args.IncludeExactMatches);
 					Results results;
 					results.ResultType = Imdb.SearchType.Movies;
-					results.Result = _R;
+					results.Result = this.aSearchMovie(args.Parameter, args.IncludePartialMatches, args.IncludeExactMatches);
 					e.Result = results;
 					break;
 				}
 				case Imdb.SearchType.Details:
 				{
-					Movie _Movie = this.aGetMovieInfo(Conversions.ToLong(args.Parameter), args.FullInfo);
 					Results results;
 					results.ResultType = Imdb.SearchType.Details;
-					results.Result = _Movie;
+					results.Result = this.aGetMovieInfo(Conversions.ToLong(args.Parameter), args.FullInfo);
 					e.Result = results;
 					break;
 				}
